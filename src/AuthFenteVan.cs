@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Windows.Storage;
 using Windows.Storage.Streams;
-using Windows.Security.Cryptography.Core;
-using Windows.Security.Cryptography;
 using System.Threading.Tasks;
 using System.Net.Http;
 using System.Net.Http.Headers;
@@ -214,8 +212,8 @@ namespace CalriVo
             {
                 string[] pars = lstFiled.ToArray();
                 Querylist.Add(new QueryParameter("format", pars));
-                // Fields are joined with spaces, e.g. "uid name sex ...".
-                string fields = string.Join(" ", pars);
+                // Fields are joined with commas, e.g. "uid,name,sex,...".
+                string fields = string.Join(",", pars);
                 Querylist.Add(new QueryParameter("fields", fields));
             }
             string strurl = Constantvalue.RequestHttpsUri + "?" + HttpUtil.GetQueryFromParas(Querylist);
@@ -324,7 +322,7 @@ namespace CalriVo
                 var httpClient = new HttpClient();
 
                 // The relative path in PostAsync below resolves against this base.
-                httpClient.BaseAddress = new Uri("https://api.fentevan.com/");
+                httpClient.BaseAddress = new Uri(Constantvalue.Server);
                 var formContent = new MultipartFormDataContent();
 
                 HttpContent streamContent = new ByteArrayContent(content);

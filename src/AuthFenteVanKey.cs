@@ -1,5 +1,4 @@
 using System;
-using Windows.UI.Xaml;
 using System.Runtime.Serialization.Json;
 
 namespace CalriVo
@@ -107,7 +106,7 @@ namespace CalriVo
         /**
          * location 照片拍摄地点
          */
-        public const String OAlbumlocationKey = "“location";
+        public const String OAlbumlocationKey = "location";
         /**
          * size 照片大小（单位：Byte）
          */
