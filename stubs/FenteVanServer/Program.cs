@@ -18,12 +18,26 @@ public static class FenteVanServer
         JsonNode signedIn = accounts["users"][0];
         var codes = new ConcurrentDictionary<string, string>(); // code -> redirect_uri
         var tokens = new ConcurrentDictionary<string, JsonNode>(); // access token -> user, null for the app's own
+        var albums = new List<JsonObject>(); // aid - 1 -> album; locked while in use
 
         string NewToken(JsonNode user)
         {
             string token = Guid.NewGuid().ToString("N");
             tokens[token] = user;
             return token;
+        }
+
+        JsonObject NewAlbum(string server, JsonNode user, string name, string description, string location, int type)
+        {
+            long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            var album = new JsonObject
+            {
+                ["aid"] = albums.Count + 1, ["url"] = server + "albums/" + (albums.Count + 1), ["uid"] = user["uid"].DeepClone(), ["name"] = name,
+                ["create_time"] = now, ["update_time"] = now, ["description"] = description ?? "", ["location"] = location ?? "",
+                ["size"] = 0, ["visible"] = 0, ["comment_count"] = 0, ["type"] = type
+            };
+            albums.Add(album);
+            return album;
         }
 
         app.MapGet("/oauth/authorize", (HttpRequest request) =>
@@ -69,6 +83,7 @@ public static class FenteVanServer
         {
             IFormCollection form = request.HasFormContentType ? await request.ReadFormAsync() : null;
             string Param(string name) => form?[name].FirstOrDefault() ?? request.Query[name].FirstOrDefault();
+            string server = request.Scheme + "://" + request.Host + "/";
 
             if (!tokens.TryGetValue(Param("access_token") ?? "", out JsonNode user)) return Error(401, "invalid_token", "missing or unknown access_token");
             if (user == null) return Error(403, "no_user", "the access_token has no user");
@@ -80,6 +95,18 @@ public static class FenteVanServer
                     foreach (var field in user.AsObject().Where(field => fields == null || fields.Contains(field.Key)))
                         info[field.Key] = field.Value.DeepClone();
                     return Reply(new JsonArray(info));
+                case "photos.createAlbum":
+                    if (string.IsNullOrEmpty(Param("name"))) return Error(400, "invalid_request", "name is missing");
+                    lock (albums) return Reply(new JsonObject { ["aid"] = NewAlbum(server, user, Param("name"), Param("description"), Param("location"), 0)["aid"].DeepClone() });
+                case "photos.getAlbums":
+                    if (!long.TryParse(Param("uid"), out long uid) || !int.TryParse(Param("page") ?? "1", out int page) || page < 1 || !int.TryParse(Param("count") ?? "10", out int count) || count < 1)
+                        return Error(400, "invalid_request", "uid, page or count is missing or wrong");
+                    string[] aids = Param("aids")?.Split(',');
+                    lock (albums)
+                    {
+                        var listed = albums.Where(album => (long)album["uid"] == uid && (aids == null || aids.Contains(album["aid"].ToString())));
+                        return Reply(new JsonArray(listed.Skip((page - 1) * count).Take(count).Select(album => album.DeepClone()).ToArray()));
+                    }
                 default:
                     return Error(400, "unknown_method", "unknown method");
             }
