@@ -18,7 +18,8 @@ public static class FenteVanServer
         JsonNode signedIn = accounts["users"][0];
         var codes = new ConcurrentDictionary<string, string>(); // code -> redirect_uri
         var tokens = new ConcurrentDictionary<string, JsonNode>(); // access token -> user, null for the app's own
-        var albums = new List<JsonObject>(); // aid - 1 -> album; locked while in use
+        var albums = new List<JsonObject>(); // aid - 1 -> album; locked, with photos, while in use
+        var photos = new List<byte[]>(); // pid - 1 -> the uploaded bytes
 
         string NewToken(JsonNode user)
         {
@@ -34,7 +35,7 @@ public static class FenteVanServer
             {
                 ["aid"] = albums.Count + 1, ["url"] = server + "albums/" + (albums.Count + 1), ["uid"] = user["uid"].DeepClone(), ["name"] = name,
                 ["create_time"] = now, ["update_time"] = now, ["description"] = description ?? "", ["location"] = location ?? "",
-                ["size"] = 0, ["visible"] = 0, ["comment_count"] = 0, ["type"] = type
+                ["size"] = 0L, ["visible"] = 0, ["comment_count"] = 0, ["type"] = type
             };
             albums.Add(album);
             return album;
@@ -79,6 +80,11 @@ public static class FenteVanServer
             return Reply(new JsonObject { ["access_token"] = NewToken(user), ["expires_in"] = ExpiresIn, ["refresh_token"] = Guid.NewGuid().ToString("N") });
         });
 
+        app.MapGet("/photos/{pid:int}", (int pid) =>
+        {
+            lock (albums) return pid >= 1 && pid <= photos.Count ? Results.Bytes(photos[pid - 1], "application/octet-stream") : Error(404, "not_found", "unknown photo");
+        });
+
         app.MapPost("/restserver.do", async (HttpRequest request) =>
         {
             IFormCollection form = request.HasFormContentType ? await request.ReadFormAsync() : null;
@@ -106,6 +112,29 @@ public static class FenteVanServer
                     {
                         var listed = albums.Where(album => (long)album["uid"] == uid && (aids == null || aids.Contains(album["aid"].ToString())));
                         return Reply(new JsonArray(listed.Skip((page - 1) * count).Take(count).Select(album => album.DeepClone()).ToArray()));
+                    }
+                case "photos.upload":
+                    IFormFile upload = form?.Files["upload"];
+                    if (upload == null) return Error(400, "invalid_request", "the upload file part is missing");
+                    var bytes = new MemoryStream();
+                    await upload.CopyToAsync(bytes);
+                    string aid = Param("aid");
+                    lock (albums)
+                    {
+                        // Without aid the photo goes to the user's default album (type 1), made on first use.
+                        var own = albums.Where(album => (long)album["uid"] == (long)user["uid"]);
+                        JsonObject album = aid != null ? own.FirstOrDefault(album => album["aid"].ToString() == aid)
+                            : own.FirstOrDefault(album => (int)album["type"] == 1) ?? NewAlbum(server, user, "Default", null, null, 1);
+                        if (album == null) return Error(400, "invalid_request", "unknown album");
+                        photos.Add(bytes.ToArray());
+                        album["size"] = (long)album["size"] + bytes.Length;
+                        album["update_time"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+                        string src = server + "photos/" + photos.Count;
+                        return Reply(new JsonObject
+                        {
+                            ["pid"] = photos.Count, ["aid"] = album["aid"].DeepClone(), ["uid"] = user["uid"].DeepClone(),
+                            ["src"] = src, ["src_small"] = src, ["src_big"] = src, ["caption"] = Param("caption") ?? ""
+                        });
                     }
                 default:
                     return Error(400, "unknown_method", "unknown method");
