@@ -68,9 +68,9 @@ namespace CalriVo
                     if (LargeResultReturning) { client.MaxResponseContentBufferSize = Int32.MaxValue; }
                     LargeResultReturning = false;
                     var request = new HttpRequestMessage(HttpMethod.Post, url);
-                    // Only this method Base64-encodes authHeader before sending it. The other
-                    // methods send the header value unchanged.
-                    if (!string.IsNullOrEmpty(authHeader)) { request.Headers.Add(HttpRequestHeader.Authorization.ToString(), Convert.ToBase64String(Encoding.UTF8.GetBytes(authHeader))); }
+                    // Only this method Base64-encodes authHeader before sending it, as a Basic
+                    // credential. The other methods send the header value unchanged.
+                    if (!string.IsNullOrEmpty(authHeader)) { request.Headers.Add(HttpRequestHeader.Authorization.ToString(), "Basic " + Convert.ToBase64String(Encoding.UTF8.GetBytes(authHeader))); }
                     // With empty postData the POST has no body and no content type.
                     if (!string.IsNullOrEmpty(postData))
                     {

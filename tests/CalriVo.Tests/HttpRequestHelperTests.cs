@@ -18,7 +18,7 @@ namespace CalriVo.Tests
         public async Task InitializeAsync()
         {
             _listener = WebApplication.Create(new[] { "--urls", "http://127.0.0.1:0" });
-            // /fail answers 500; any other path echoes the method, the content type and the body.
+            // /fail answers 500; any other path echoes the method, the content type, the body and the Authorization header.
             _listener.Run(async context =>
             {
                 if (context.Request.Path == "/fail")
@@ -27,7 +27,7 @@ namespace CalriVo.Tests
                     return;
                 }
                 string body = await new StreamReader(context.Request.Body).ReadToEndAsync();
-                await context.Response.WriteAsync(context.Request.Method + " " + context.Request.ContentType + " " + body);
+                await context.Response.WriteAsync(context.Request.Method + " " + context.Request.ContentType + " " + body + context.Request.Headers.Authorization);
             });
             await _listener.StartAsync();
             _url = _listener.Urls.First() + "/";
@@ -40,6 +40,8 @@ namespace CalriVo.Tests
         {
             HttpResponseMessage posted = await HttpRequestHelper.simpleHttpPost(_url + "echo", "<ping/>");
             Assert.Equal("POST application/soap+xml; charset=UTF-8 <ping/>", await posted.Content.ReadAsStringAsync());
+            HttpResponseMessage signed = await HttpRequestHelper.simpleHttpPost(_url + "echo", authHeader: "user:pw");
+            Assert.Equal("POST  Basic dXNlcjpwdw==", await signed.Content.ReadAsStringAsync());
 
             HttpResponseMessage failed = await HttpRequestHelper.simpleHttpGet(_url + "fail");
             Assert.Equal(HttpStatusCode.InternalServerError, failed.StatusCode);
