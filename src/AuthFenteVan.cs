@@ -302,8 +302,8 @@ namespace CalriVo
         private async Task<byte[]> GetPhotoBytesAsync(StorageFile file)
         {
 
-            IRandomAccessStream accessStream = await file.OpenAsync(FileAccessMode.Read);
-            var reader = new DataReader(accessStream.GetInputStreamAt(0));
+            using IRandomAccessStream accessStream = await file.OpenAsync(FileAccessMode.Read);
+            using var reader = new DataReader(accessStream.GetInputStreamAt(0));
 
             await reader.LoadAsync((uint)accessStream.Size);
             var bytes = new byte[accessStream.Size];
@@ -319,11 +319,11 @@ namespace CalriVo
             {
 
                 byte[] content = await GetPhotoBytesAsync(file);
-                var httpClient = new HttpClient();
+                using var httpClient = new HttpClient();
 
                 // The relative path in PostAsync below resolves against this base.
                 httpClient.BaseAddress = new Uri(Constantvalue.Server);
-                var formContent = new MultipartFormDataContent();
+                using var formContent = new MultipartFormDataContent();
 
                 HttpContent streamContent = new ByteArrayContent(content);
                 // The file bytes go in the part named "upload", with filename as the part's file

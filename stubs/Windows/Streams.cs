@@ -37,7 +37,7 @@ namespace Windows.Storage.Streams
         public void Dispose() => Stream.Dispose();
     }
 
-    public sealed class DataReader
+    public sealed class DataReader : IDisposable
     {
         private readonly Stream _stream;
         // Bytes loaded and not read yet.
@@ -64,5 +64,8 @@ namespace Windows.Storage.Streams
             Array.Copy(_loaded, value, value.Length);
             _loaded = _loaded[value.Length..];
         }
+
+        /// <summary>Closes the stream it reads, as the Windows Runtime's DataReader does.</summary>
+        public void Dispose() => _stream.Dispose();
     }
 }
