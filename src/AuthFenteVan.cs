@@ -407,14 +407,14 @@ namespace CalriVo
             Querylist.Add(new QueryParameter("call_id", calldStr));
             Querylist.Add(new QueryParameter("v", "1.0"));
             Querylist.Add(new QueryParameter("format", "JSON"));
-            Querylist.Add(new QueryParameter("name", name));
+            Querylist.Add(new QueryParameter("name", HttpUtil.UrlEncode(name)));
             if (!string.IsNullOrEmpty(description))
             {
-                Querylist.Add(new QueryParameter("description", description));
+                Querylist.Add(new QueryParameter("description", HttpUtil.UrlEncode(description)));
             }
             if (!string.IsNullOrEmpty(location))
             {
-                Querylist.Add(new QueryParameter("location", location));
+                Querylist.Add(new QueryParameter("location", HttpUtil.UrlEncode(location)));
             }
             //发送请求
             string strurl = Constantvalue.RequestHttpsUri + "?" + HttpUtil.GetQueryFromParas(Querylist);

@@ -6,9 +6,10 @@ namespace CalriVo
 {
     public static class HttpUtil
     {
+        /// <summary>Escapes a query value; null gives an empty value.</summary>
         public static string UrlEncode(string value)
         {
-            return Uri.EscapeDataString(value);
+            return Uri.EscapeDataString(value ?? "");
         }
 
         /// <summary>

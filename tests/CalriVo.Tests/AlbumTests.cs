@@ -11,14 +11,14 @@ namespace CalriVo.Tests
         public async Task CreatedAlbumsAreListedAsGiven()
         {
             AuthFenteVan auth = await StandIn.SignedIn();
-            AlbumCreate trip = await auth.CreateAlbum("Trip", "West Lake in spring", "Hangzhou");
+            AlbumCreate trip = await auth.CreateAlbum("Trip & hike", "West Lake #2 in spring", "Hangzhou");
             AlbumCreate plain = await auth.CreateAlbum("Plain", null, null);
             Assert.Null(trip.errorinfo);
             Assert.NotEqual(trip.aid, plain.aid);
 
             List<Album> albums = await auth.GetAlbumList(100001, -1, -1, null);
             Album listedTrip = albums.Single(album => album.aid == trip.aid);
-            Assert.Equal(("Trip", "West Lake in spring", "Hangzhou", 100001L), (listedTrip.name, listedTrip.description, listedTrip.location, listedTrip.uid));
+            Assert.Equal(("Trip & hike", "West Lake #2 in spring", "Hangzhou", 100001L), (listedTrip.name, listedTrip.description, listedTrip.location, listedTrip.uid));
             Album listedPlain = albums.Single(album => album.aid == plain.aid);
             Assert.Equal(("Plain", "", ""), (listedPlain.name, listedPlain.description, listedPlain.location));
         }
