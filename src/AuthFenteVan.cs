@@ -165,7 +165,7 @@ namespace CalriVo
                 {
                     string retstr = await response.Content.ReadAsStringAsync();
                     JsonObject jsonObject = JsonObject.Parse(retstr);
-                    var ret1 = ParseJson.ParseAsscen_Token(jsonObject);
+                    var ret1 = ParseJson.ParseAccessToken(jsonObject);
                     // Later calls read the token from here, so this assignment is what signs the
                     // instance in.
                     this.AccessToken = ret1.access_token;
@@ -175,7 +175,7 @@ namespace CalriVo
                 {
                     string retstr = await response.Content.ReadAsStringAsync();
                     JsonObject jsonObject = JsonObject.Parse(retstr);
-                    var ret1 = ParseJson.ParseAsscen_TokenError(jsonObject);
+                    var ret1 = ParseJson.ParseErrorinfo(jsonObject);
                     TokenInfo ret = new TokenInfo();
                     ret.errorinfo = ret1;
                     return ret;
@@ -234,7 +234,7 @@ namespace CalriVo
             {
                 string retstr = await response.Content.ReadAsStringAsync();
                 JsonObject jsonObject = JsonObject.Parse(retstr);
-                var ret1 = ParseJson.ParseAsscen_TokenError(jsonObject);
+                var ret1 = ParseJson.ParseErrorinfo(jsonObject);
                 UserDetails ret = new UserDetails();
                 ret.errorinfo = ret1;
                 return ret;
@@ -278,17 +278,17 @@ namespace CalriVo
             {
                 string retstr = await response.Content.ReadAsStringAsync();
                 // Same wrapping as the profile call, so the top-level value can be parsed as an
-                // object. ParseAlbumSinfoinfo reads it under "user".
+                // object. ParseAlbumsinfo reads it under "user".
                 String jsonsubstr = "{\"user\": " + retstr + "}";
                 JsonObject jsonObject = JsonObject.Parse(jsonsubstr);
-                var ret1 = ParseJson.ParseAlbumSinfoinfo(jsonObject);
+                var ret1 = ParseJson.ParseAlbumsinfo(jsonObject);
                 return ret1;
             }
             else if (response != null)
             {
                 string retstr = await response.Content.ReadAsStringAsync();
                 JsonObject jsonObject = JsonObject.Parse(retstr);
-                var ret1 = ParseJson.ParseAsscen_TokenError(jsonObject);
+                var ret1 = ParseJson.ParseErrorinfo(jsonObject);
                 Album ret = new Album();
                 ret.errorinfo = ret1;
                 var ret2 = new List<Album>();
@@ -375,7 +375,7 @@ namespace CalriVo
                 {
                     string retstr = await response.Content.ReadAsStringAsync();
                     JsonObject jsonObject = JsonObject.Parse(retstr);
-                    var ret1 = ParseJson.ParsePhotoinfoinfo(jsonObject);
+                    var ret1 = ParseJson.ParsePhotoinfo(jsonObject);
 
                     return ret1;
                 }
@@ -383,7 +383,7 @@ namespace CalriVo
                 {
                     string retstr = await response.Content.ReadAsStringAsync();
                     JsonObject jsonObject = JsonObject.Parse(retstr);
-                    var ret1 = ParseJson.ParseAsscen_TokenError(jsonObject);
+                    var ret1 = ParseJson.ParseErrorinfo(jsonObject);
                     Photo ret = new Photo();
                     ret.errorinfo = ret1;
                     return ret;
@@ -430,7 +430,7 @@ namespace CalriVo
             {
                 string retstr = await response.Content.ReadAsStringAsync();
                 JsonObject jsonObject = JsonObject.Parse(retstr);
-                var ret1 = ParseJson.ParseAsscen_TokenError(jsonObject);
+                var ret1 = ParseJson.ParseErrorinfo(jsonObject);
                 AlbumCreate ret = new AlbumCreate();
                 ret.errorinfo = ret1;
                 return ret;

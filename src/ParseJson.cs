@@ -12,7 +12,7 @@ namespace CalriVo
     /// </summary>
     public static class ParseJson
     {
-        public static TokenInfo ParseAsscen_Token(JsonObject jsonObject)
+        public static TokenInfo ParseAccessToken(JsonObject jsonObject)
         {
             return new TokenInfo
             {
@@ -22,7 +22,7 @@ namespace CalriVo
             };
         }
 
-        public static ErrorInfo ParseAsscen_TokenError(JsonObject jsonObject)
+        public static ErrorInfo ParseErrorinfo(JsonObject jsonObject)
         {
             return new ErrorInfo
             {
@@ -70,7 +70,7 @@ namespace CalriVo
             };
         }
 
-        public static List<Album> ParseAlbumSinfoinfo(JsonObject jsonObject)
+        public static List<Album> ParseAlbumsinfo(JsonObject jsonObject)
         {
             return jsonObject.GetNamedArray("user", null).Select(item => item.GetObject()).Select(album => new Album
             {
@@ -94,7 +94,7 @@ namespace CalriVo
             return new AlbumCreate { aid = (long)jsonObject.GetNamedNumber(AuthFenteVanKey.OAlbumaidKey, 0) };
         }
 
-        public static Photo ParsePhotoinfoinfo(JsonObject jsonObject)
+        public static Photo ParsePhotoinfo(JsonObject jsonObject)
         {
             return new Photo
             {
