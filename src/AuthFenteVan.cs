@@ -195,7 +195,7 @@ namespace CalriVo
         /// </summary>
         public async Task<UserDetails> Getuserinfo()
         {
-            List<string> lstFiled = new List<string>()
+            List<string> lstField = new List<string>()
             {
              "uid","name","sex","star","zidou" ,"vip" ,"birthday" ,"email_hash", "tinyurl","headurl","mainurl","hometown_location","work_history","university_history"
             };
@@ -208,9 +208,9 @@ namespace CalriVo
             Querylist.Add(new QueryParameter("uid", uid));
             Querylist.Add(new QueryParameter("format", "JSON"));
 
-            if (lstFiled != null && lstFiled.Count > 0)
+            if (lstField != null && lstField.Count > 0)
             {
-                string[] pars = lstFiled.ToArray();
+                string[] pars = lstField.ToArray();
                 Querylist.Add(new QueryParameter("format", pars));
                 // Fields are joined with commas, e.g. "uid,name,sex,...".
                 string fields = string.Join(",", pars);
@@ -249,11 +249,11 @@ namespace CalriVo
         public async Task<List<Album>> GetAlbumList(int userId, int page, int count, string aids)
         {
             //构造参数
-            string calldStr = string.Format("{0}", DateTime.Now.Second);
+            string callIdStr = string.Format("{0}", DateTime.Now.Second);
             var Querylist = new List<QueryParameter>();
             Querylist.Add(new QueryParameter("method", Method.GetAlbums));
             Querylist.Add(new QueryParameter("access_token", this.AccessToken));
-            Querylist.Add(new QueryParameter("call_id", calldStr));
+            Querylist.Add(new QueryParameter("call_id", callIdStr));
             Querylist.Add(new QueryParameter("v", "1.0"));
             Querylist.Add(new QueryParameter("uid", userId.ToString()));
             Querylist.Add(new QueryParameter("format", "JSON"));
@@ -314,7 +314,7 @@ namespace CalriVo
         //格外注意：传入file，仅仅支持单张上传
         public async Task<Photo> UploadPhoto(StorageFile file, string filename, long albumId, string caption)
         {
-            string calldStr = string.Format("{0}", DateTime.Now.Second);
+            string callIdStr = string.Format("{0}", DateTime.Now.Second);
             if (file != null)
             {
 
@@ -400,11 +400,11 @@ namespace CalriVo
 
             string token = this.AccessToken;
             //构造参数
-            string calldStr = string.Format("{0}", DateTime.Now.Second);
+            string callIdStr = string.Format("{0}", DateTime.Now.Second);
             var Querylist = new List<QueryParameter>();
             Querylist.Add(new QueryParameter("method", Method.CreateAlbum));
             Querylist.Add(new QueryParameter("access_token", this.AccessToken));
-            Querylist.Add(new QueryParameter("call_id", calldStr));
+            Querylist.Add(new QueryParameter("call_id", callIdStr));
             Querylist.Add(new QueryParameter("v", "1.0"));
             Querylist.Add(new QueryParameter("format", "JSON"));
             Querylist.Add(new QueryParameter("name", HttpUtil.UrlEncode(name)));
