@@ -112,9 +112,8 @@ namespace CalriVo
                 Querylist.Add(new QueryParameter("redirect_uri", HttpUtil.UrlEncode(RedirectUri)));
                 Querylist.Add(new QueryParameter("display", Display));
 
-                string strurl = null;
                 string querystr = HttpUtil.GetQueryFromParas(Querylist);
-                strurl = Constantvalue.LoginAuth + querystr;
+                string strurl = Constantvalue.LoginAuth + querystr;
                 //权限范围
                 if (scope != null && scope.Count > 0)
                 {
@@ -140,7 +139,6 @@ namespace CalriVo
         /// </summary>
         public async Task<TokenInfo> GetAccessToken()
         {
-            TokenInfo tokendata = null;
             try
             {
                 var Querylist = new List<QueryParameter>();
@@ -186,7 +184,7 @@ namespace CalriVo
             {
 
             }
-            return tokendata;
+            return null;
         }
 
         /// <summary>
@@ -314,7 +312,6 @@ namespace CalriVo
         //格外注意：传入file，仅仅支持单张上传
         public async Task<Photo> UploadPhoto(StorageFile file, string filename, long albumId, string caption)
         {
-            string callIdStr = string.Format("{0}", DateTime.Now.Second);
             if (file != null)
             {
 
@@ -396,9 +393,6 @@ namespace CalriVo
         //创建好友相册
         public async Task<AlbumCreate> CreateAlbum(string name, string description, string location)
         {
-
-
-            string token = this.AccessToken;
             //构造参数
             string callIdStr = string.Format("{0}", DateTime.Now.Second);
             var Querylist = new List<QueryParameter>();

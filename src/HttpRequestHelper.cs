@@ -82,10 +82,9 @@ namespace CalriVo
 
                     try
                     {
-                        var hrmTemp = await client.SendAsync(request);
-                        _lastResultCode = hrmTemp.StatusCode;
-                        _lastErrorReason = hrmTemp.ReasonPhrase;
-                        hrm = hrmTemp;
+                        hrm = await client.SendAsync(request);
+                        _lastResultCode = hrm.StatusCode;
+                        _lastErrorReason = hrm.ReasonPhrase;
                     }
                     catch (HttpRequestException)
                     {
@@ -135,13 +134,9 @@ namespace CalriVo
                     var response = await client.SendAsync(request);
                     _lastResultCode = response.StatusCode;
                     _lastErrorReason = response.ReasonPhrase;
-                    // Both branches return the response, so callers must check IsSuccessStatusCode
-                    // or _lastResultCode themselves.
-                    if (response.IsSuccessStatusCode) return response;
-                    else
-                    {
-                        return response;
-                    }
+                    // The response is returned whatever its status, so callers must check
+                    // IsSuccessStatusCode or _lastResultCode themselves.
+                    return response;
                 }
             }
         }
